@@ -270,7 +270,7 @@ public class PlayerStatics
 			level++;
 			if (level - 1 < GameManager.instance.levelLimits.Count) {
 				// Lets a large experience gain skip several levels at once.
-				while (level - 1 < GameManager.instance.levelLimits.Count && totalExp > GameManager.instance.levelLimits [level - 1] + exp) {
+				while (level - 1 < GameManager.instance.levelLimits.Count && totalExp >= GameManager.instance.levelLimits [level - 1] + exp) {
 					exp += GameManager.instance.levelLimits [level - 1];
 					level++;
 				}

@@ -235,19 +235,19 @@ public class PoolManager : MonoBehaviour {
     /// </summary>
     float ShapeBodyDamage (StaticEnemyDeneme se) {
         if (se.type == StaticEnemyType.Triangle) {
-            return Items.TriangeMaxHeath/20;
+            return Items.TriangeMaxHeath/20f;
         }
         else if (se.type == StaticEnemyType.Square)
         {
-            return Items.SquareMaxHeath/20;
+            return Items.SquareMaxHeath/20f;
         }
         else if (se.type == StaticEnemyType.Hexagon)
         {
-            return Items.HexagonMaxHeath / 20;
+            return Items.HexagonMaxHeath / 20f;
         }
         else if (se.type == StaticEnemyType.Pentagon)
         {
-            return Items.PentagonMaxHeath / 20;
+            return Items.PentagonMaxHeath / 20f;
         }
         return 0;
     }

@@ -16,14 +16,14 @@ public class Share : MonoBehaviour {
     /// Every entry starts as true and is overwritten with the real state before anything is hidden.
     /// </summary>
     public void share() {
-        activeState = new List<bool>();
-        for (int i = 0; i < objectsToDisable.Length; i++) {
-            activeState.Add(true);
-        }
-
         // A second call while one capture is running is ignored, so states are not overwritten
         // mid-capture.
         if (!isProcessing) {
+            activeState = new List<bool>();
+            for (int i = 0; i < objectsToDisable.Length; i++) {
+                activeState.Add(true);
+            }
+
             StartCoroutine(ShareScreenshot());
         }
 
