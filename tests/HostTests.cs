@@ -34,7 +34,7 @@ public class HostTests
         Png png = Png.Open(File.ReadAllBytes(file));
         Assert.Equal(1920, png.Width);
         Assert.Equal(1080, png.Height);
-        Assert.Single(output.Split('\n').Where(line => line.Contains("startActivity") || line.Contains(" started ")));
+        Assert.Single(output.Split('\n'), line => line.Contains(" started "));
         Assert.Contains("ACTION_SEND", output);
         Assert.Contains("setType(image/png)", output);
         Assert.Contains("parse(file://" + file + ")", output);
