@@ -89,6 +89,7 @@ public static class Program
     public static void Main()
     {
         Scene scene = Scene.Build();
+        Engine.Step(1f / 60f);
         string line;
         while ((line = Console.ReadLine()) != null)
         {
