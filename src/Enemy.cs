@@ -388,9 +388,10 @@ public class Enemy : Player
     {
         int random = 0;
 
-        // One upgrade is given per level above 1 that has not already been used. A stat already at
-        // 10 is skipped with i-- so the draw is retried without spending the level.
-        for (int i = usedUpGradeCount; i < level - 1; i++)
+        // One upgrade is given per level above 1 that has not already been used, 60 at most, as six
+        // stats hold 10 each. A stat already at 10 is skipped with i-- so the draw is retried
+        // without spending the level.
+        for (int i = usedUpGradeCount; i < Mathf.Min(level - 1, 60); i++)
         {
             random = Random.Range(0, 6);
 

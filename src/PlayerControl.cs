@@ -85,11 +85,11 @@ public class PlayerControl : Player
 			// camera rotation.
 			relative = Camera.main.transform.TransformDirection (fireVector);
 			shootVector = (Vector2)relative;
-			TargetForward = Mathf.Atan2 (relative.y, relative.x) * Mathf.Rad2Deg;
+			TargetForward = Mathf.Atan2 (relative.y, relative.x) * Mathf.Rad2Deg - 90;
 
 			// Angles measured from straight up, counterclockwise: for example aiming right-up at
-			// (1,1) gives 360 - 45 = 315. Input exactly on an axis keeps the Atan2 value set
-			// above.
+			// (1,1) gives 360 - 45 = 315. Input exactly on an axis keeps the value set above,
+			// whose -90 offset measures from straight up too.
 			if (relative.x > 0 && relative.y > 0) {
 				TargetForward = 360 - Vector2.Angle (new Vector2 (0, 1), (Vector2)relative);
 			} else if (relative.x < 0 && relative.y > 0) {

@@ -222,7 +222,7 @@ public class PlayerController : Player
 				AddToMoveVector (moveVector.normalized);
 			}
 
-			TargetForward = Mathf.Atan2 (targetVector.y, targetVector.x) * Mathf.Rad2Deg;
+			TargetForward = Mathf.Atan2 (targetVector.y, targetVector.x) * Mathf.Rad2Deg - 90;
 
 			IsShooting = true;
 		} else {

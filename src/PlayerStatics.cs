@@ -75,8 +75,8 @@ public class PlayerStatics
 		gunType = newGunType;
 		switch (newGunType) {
 		case GunTypes.defaultGun:
-			// bulletObj refers to the shared Items instance; later upgrade writes change that
-			// shared object.
+			// Items builds a new object on every read, so the upgrade writes below stay this
+			// player's own.
 			bulletObj = Items.BulletOfDefaultGun;
 			break;
 		case GunTypes.largeFrontGun:

@@ -100,6 +100,8 @@ public class PoolManager : MonoBehaviour {
             StaticEnemyDeneme bullet = bullets[i];
             int oldx = (int)bullet.x;
             int oldy = (int)bullet.y;
+            // A bullet already marked dead, in a duel or on a player, hits no shape.
+            bool alive = bullet.bulletLifeTime > 0;
 
             bullet.UpdateBullet();
 
@@ -138,7 +140,7 @@ public class PoolManager : MonoBehaviour {
                         StaticEnemyDeneme se = ses[j];
                         // The bullet stops at its first hit shape, but the loop keeps scanning, so
                         // one bullet can damage several overlapping shapes in the same frame.
-                        if (se.type == StaticEnemyType.Triangle || se.type == StaticEnemyType.Square || se.type == StaticEnemyType.Hexagon || se.type == StaticEnemyType.Pentagon) {
+                        if (alive && (se.type == StaticEnemyType.Triangle || se.type == StaticEnemyType.Square || se.type == StaticEnemyType.Hexagon || se.type == StaticEnemyType.Pentagon)) {
                             float distX = se.x - bullet.x;
                             float distY = se.y - bullet.y;
                             float distance = DistanceBulletToShape(se);
@@ -148,11 +150,10 @@ public class PoolManager : MonoBehaviour {
                                 if(se.health <= 0)
                                 {
                                     GiveExp(bullet.ownerID, se.type);
-                                    // RecycleObj moves the shape to another cell, which can shift
-                                    // the list being indexed by j and skip the next entry in this
-                                    // frame.
+                                    // RecycleObj moves the shape to another cell, out of the list
+                                    // being indexed, so j steps back to the next entry.
                                     RecycleObj(se);
-
+                                    j--;
                                 }
                             }
                         }
@@ -447,21 +448,25 @@ public class PoolManager : MonoBehaviour {
                                 if (se.health <= 0)
                                 {
                                     GiveExp(p.OwnerID, se.type);
+                                    // The shape leaves this list, so j steps back to the next one.
                                     RecycleObj(se);
+                                    j--;
                                 }
                             }
                         }
-                        else if (se.type == StaticEnemyType.Bullet && se.ownerID != p.OwnerID)
+                        // A bullet already marked dead, in a duel or on another player, hurts no one.
+                        else if (se.type == StaticEnemyType.Bullet && se.ownerID != p.OwnerID && se.bulletLifeTime > 0)
                         {
                             float dist = 0.3081594f;
                             if (distX * distX + distY * distY < (dist*dist))
                             {
                                 p.LastHitID = se.ownerID;
+                                bool wasAlive = p.myStats.live > 0;
                                 p.TakeDamage(se.damage);
 
                                 // The kill reward is the victim's level times 75, so a level 4
-                                // player gives 300.
-                                if (p.myStats.live <= 0)
+                                // player gives 300. Only the hit that kills pays it.
+                                if (wasAlive && p.myStats.live <= 0)
                                 {
                                     Player owner = GameManager.instance.GetPlayerWithID(se.ownerID);
                                     if (owner != null)
@@ -500,11 +505,13 @@ public class PoolManager : MonoBehaviour {
                     }
 
                     se1.UpdateShapes();
-                    // A shape that crosses into another cell is moved at once; it may be met again
-                    // later in this same sweep and get updated twice.
+                    // A shape that crosses into another cell is moved at once, and j steps back to
+                    // the next shape; it may be met again later in this same sweep and get
+                    // updated twice.
                     if ((int)se1.x != _x || (int)se1.y != _y) {
                         first.Remove(se1);
                         map[(int)se1.y * 50 + (int)se1.x].Add(se1);
+                        j--;
                     }
                     int x1 = Mathf.Clamp((int)se1.x-1, 0, 49);
                     int x2 = Mathf.Clamp((int)se1.x+1, 0, 49);

@@ -67,6 +67,7 @@ public class Share : MonoBehaviour {
 
         // encode the texture to a PNG byte[]
         byte[] dataToSave = screenTexture.EncodeToPNG();
+        Destroy(screenTexture);
 
         // save the image
         string destination = Path.Combine(Application.persistentDataPath, System.DateTime.Now.ToString("yyyy-MM-dd-HHmmss") + ".png");

@@ -24,22 +24,23 @@ public class RoundTests
     {
         Scene scene = Play.Start();
         scene.player.myStats.ChanegGunType(GunTypes.twoTileGun);
+        scene.player.ForwardAngle = 270f;
         Play.Hold("Fire", 1f, 0f);
         Play.Frames(1);
 
-        // Facing right (angle 0), the front barrel at (0, 0.288) fires right, the back one at
-        // (0, -0.288) turns the shot by 180 degrees.
+        // Facing right (270 degrees, 0 being up), the front barrel at (0, 0.288) turns to
+        // (0.288, 0) and fires right; the back one at (0, -0.288) turns the shot by 180 degrees.
         float step = Items.BulletOfTwoTileGun.speed * 1.5f * Play.Frame;
         Assert.Equal(2, Play.Bullets(scene.player.OwnerID).Count);
         StaticEnemyDeneme front = Play.Bullets(scene.player.OwnerID).Find(b => b.moveVector.x > 0f);
         StaticEnemyDeneme back = Play.Bullets(scene.player.OwnerID).Find(b => b.moveVector.x < 0f);
-        Assert.Equal(25f + step, front.x, 3);
-        Assert.Equal(25.288f, front.y, 3);
-        Assert.Equal(25f - step, back.x, 3);
-        Assert.Equal(24.712f, back.y, 3);
+        Assert.Equal(25.288f + step, front.x, 3);
+        Assert.Equal(25f, front.y, 3);
+        Assert.Equal(24.712f - step, back.x, 3);
+        Assert.Equal(25f, back.y, 3);
 
         Play.Frames(30);
-        Assert.Equal(25f + 31 * step, front.x, 3);
+        Assert.Equal(25.288f + 31 * step, front.x, 3);
         Assert.Equal(Items.BulletOfTwoTileGun.liveTime - 31 * Play.Frame, front.bulletLifeTime, 3);
     }
 
@@ -129,6 +130,52 @@ public class RoundTests
         Assert.Same(scene.player, rival.target);
         Assert.True(rival.IsShooting);
         Assert.NotEmpty(Play.Bullets(rival.OwnerID).FindAll(b => b.moveVector.x < 0f && Mathf.Abs(b.y - 25f) < 1f && b.x < 28.5f));
+    }
+
+    [Fact]
+    public void ARivalWithNoPlayerInRangeFacesAndApproachesItsStaticTarget()
+    {
+        Scene scene = Play.Start();
+        PlayerController rival = (PlayerController)Play.KeepRivals(scene, 1);
+        rival.Position = new Vector2(10f, 10f);
+        rival.target = null;
+        rival.staticTarget = new GameObject("Target").transform;
+        rival.staticTarget.position = new Vector3(10f, 15f);
+        Play.Frames(60);
+
+        // Straight up is 0 degrees, as when it faces a player.
+        Assert.InRange(Mathf.DeltaAngle(rival.ForwardAngle, 0f), -5f, 5f);
+        Assert.True(rival.Position.y > 10.5f);
+    }
+
+    [Fact]
+    public void ABulletHurtsOnlyThePlayerItHitsFirstAndTwoBulletsInAKillPayOnce()
+    {
+        Scene scene = Play.Start();
+        Player shooter = scene.game.allPlayers[2];
+        PlayerController rival = (PlayerController)Play.KeepRivals(scene, 1);
+        rival.enemyDecisitionTime = 100f;
+        rival.target = null;
+        rival.Position = new Vector2(25.1f, 25f);
+        shooter.Position = new Vector2(25.05f, 24.712f);
+        shooter.ForwardAngle = 0f;
+        shooter.target = scene.player;
+        PoolManager.instance.SpawnBullet(shooter, GunTypes.defaultGun);
+        Play.Frames(1);
+        // The bullet is within reach of both; the player comes first in the round.
+        Assert.Equal(85f - shooter.myStats.bulletObj.damage, scene.player.myStats.live, 3);
+        Assert.Equal(85f, rival.myStats.live);
+
+        scene = Play.Start();
+        rival = (PlayerController)Play.KeepRivals(scene, 1);
+        rival.enemyDecisitionTime = 100f;
+        rival.target = null;
+        rival.Position = new Vector2(25.074f, 25.288f);
+        rival.myStats.live = 1f;
+        scene.player.shootVector = new Vector2(1f, 0f);
+        PoolManager.instance.SpawnBullet(scene.player, GunTypes.cifteGr1);
+        Play.Frames(1);
+        Assert.Equal(75, scene.player.myStats.totalExp);
     }
 
     [Fact]

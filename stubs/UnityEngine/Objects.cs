@@ -41,6 +41,14 @@ namespace UnityEngine
             }
             return copy;
         }
+
+        /// <summary>Frees what the object holds: a texture's pixels, the one thing the scripts free.</summary>
+        public static void Destroy(Object obj)
+        {
+            Texture2D texture = obj as Texture2D;
+            if (texture != null)
+                texture.pixels = null;
+        }
     }
 
     public sealed class GameObject : Object

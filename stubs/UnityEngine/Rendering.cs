@@ -15,7 +15,7 @@ namespace UnityEngine
     {
         readonly int width;
         readonly int height;
-        readonly byte[] pixels;
+        internal byte[] pixels;
 
         public Texture2D(int width, int height, TextureFormat format, bool mipChain)
         {
