@@ -482,7 +482,7 @@ public class Enemy : Player
         {
             // From 1000 up the score is shown in thousands with one decimal. For example, 1500
             // shows as "1.5 K".
-            scoreTxt.text = ((float)score / 1000f).ToString("0.0") + " K";
+            scoreTxt.text = (score / 1000f).ToString("0.0") + " K";
         }
 
         CalculateLevel();

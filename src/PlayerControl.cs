@@ -84,20 +84,20 @@ public class PlayerControl : Player
 			// Fire input is turned into world space through the main camera, so aiming follows any
 			// camera rotation.
 			relative = Camera.main.transform.TransformDirection (fireVector);
-			shootVector = (Vector2)relative;
+			shootVector = relative;
 			TargetForward = Mathf.Atan2 (relative.y, relative.x) * Mathf.Rad2Deg - 90;
 
 			// Angles measured from straight up, counterclockwise: for example aiming right-up at
 			// (1,1) gives 360 - 45 = 315. Input exactly on an axis keeps the value set above,
 			// whose -90 offset measures from straight up too.
 			if (relative.x > 0 && relative.y > 0) {
-				TargetForward = 360 - Vector2.Angle (new Vector2 (0, 1), (Vector2)relative);
+				TargetForward = 360 - Vector2.Angle (new Vector2 (0, 1), relative);
 			} else if (relative.x < 0 && relative.y > 0) {
-				TargetForward = Vector2.Angle (new Vector2 (0, 1), (Vector2)relative);
+				TargetForward = Vector2.Angle (new Vector2 (0, 1), relative);
 			} else if (relative.x > 0 && relative.y < 0) {
-				TargetForward = 360 - Vector2.Angle (new Vector2 (0, 1), (Vector2)relative);
+				TargetForward = 360 - Vector2.Angle (new Vector2 (0, 1), relative);
 			} else if (relative.x < 0 && relative.y < 0) {
-				TargetForward = Vector2.Angle (new Vector2 (0, 1), (Vector2)relative);
+				TargetForward = Vector2.Angle (new Vector2 (0, 1), relative);
 			}
 
 			RotateTowards (TargetForward);
@@ -187,7 +187,7 @@ public class PlayerControl : Player
 		int currentLevelExp = howManyTimes - (myStats.level - 1 < GameManager.instance.levelLimits.Count ? GameManager.instance.levelLimits [myStats.level - 1] : GameManager.instance.levelLimits [GameManager.instance.levelLimits.Count - 1]);
 
 		// Fraction of the current level already earned, used as the bar's target fill.
-		targetLevelBarFill = (float)(myStats.totalExp - currentLevelExp) / (float)GameManager.instance.levelLimits [myStats.level < GameManager.instance.levelLimits.Count ? myStats.level - 1 : GameManager.instance.levelLimits.Count - 1];
+		targetLevelBarFill = (float)(myStats.totalExp - currentLevelExp) / GameManager.instance.levelLimits [myStats.level < GameManager.instance.levelLimits.Count ? myStats.level - 1 : GameManager.instance.levelLimits.Count - 1];
 
 		showLevelBarAnim = true;
 	}

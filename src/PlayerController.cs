@@ -207,7 +207,7 @@ public class PlayerController : Player
 				DistanceCD = UnityEngine.Random.Range (3f, 5f);
 			}
 
-			float distance2 = Vector2.Distance ((Vector2)staticTarget.position, Position);
+			float distance2 = Vector2.Distance (staticTarget.position, Position);
 
 			Vector2 targetVector = new Vector2 (staticTarget.position.x - Position.x, staticTarget.position.y - Position.y);
 			Vector2 moveVector = Vector2.zero;
@@ -264,16 +264,16 @@ public class PlayerController : Player
 				TargetForward = Mathf.Atan2 (targetVector.y, targetVector.x) * Mathf.Rad2Deg;
 
 				if (randomPoint.x > 0 && randomPoint.y > 0) {
-					TargetForward = 360 - Vector2.Angle (new Vector2 (0, 1), (Vector2)randomPoint);
+					TargetForward = 360 - Vector2.Angle (new Vector2 (0, 1), randomPoint);
 				} else if (randomPoint.x < 0 && randomPoint.y > 0) {
-					TargetForward = Vector2.Angle (new Vector2 (0, 1), (Vector2)randomPoint);
+					TargetForward = Vector2.Angle (new Vector2 (0, 1), randomPoint);
 				} else if (randomPoint.x > 0 && randomPoint.y < 0) {
-					TargetForward = 360 - Vector2.Angle (new Vector2 (0, 1), (Vector2)randomPoint);
+					TargetForward = 360 - Vector2.Angle (new Vector2 (0, 1), randomPoint);
 				} else if (randomPoint.x < 0 && randomPoint.y < 0) {
-					TargetForward = Vector2.Angle (new Vector2 (0, 1), (Vector2)randomPoint);
+					TargetForward = Vector2.Angle (new Vector2 (0, 1), randomPoint);
 				}
 			}
-			AddToMoveVector ((Vector2)randomPoint.normalized);
+			AddToMoveVector (randomPoint.normalized);
 		}
 	}
 

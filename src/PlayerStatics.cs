@@ -56,7 +56,7 @@ public class PlayerStatics
 	public void ResetPlayerStats ()
 	{
 		upMoveSpeedCount = upBulletSpeedCount = upFireTimeCount = upDamageCount = upHealthGainCount = upMaxHealthCount = 0;
-		live = maxLive = (float)startLive;
+		live = maxLive = startLive;
 		healthGain = startHealtGain;
 		totalExp = 0;
 		level = 1;
@@ -135,12 +135,12 @@ public class PlayerStatics
 		// Fire time shrinks 5 percent per upgrade; at the cap of 10 it is halved.
 		bulletObj.fireTime = bulletObjNoUpgrade.fireTime * (1 - upFireTimeCount * upFireTimeValue);
 		if (live >= maxLive) {
-			live = maxLive = (float)startLive + upMaxLiveValue * upMaxHealthCount;
+			live = maxLive = startLive + upMaxLiveValue * upMaxHealthCount;
 		} else {
 			// Keeps the same health fraction when max health changes, for example 40 of 80 becomes
 			// 45 of 90.
 			float value = live / maxLive;
-			maxLive = (float)startLive + upMaxLiveValue * upMaxHealthCount;
+			maxLive = startLive + upMaxLiveValue * upMaxHealthCount;
 			live = value * maxLive;
 		}
 		healthGain = startHealtGain + upHelathGainValue * upHealthGainCount;

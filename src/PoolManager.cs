@@ -331,7 +331,7 @@ public class PoolManager : MonoBehaviour {
 
             // Muzzle offsets are defined for a forward angle of zero and turned with the player so
             // bullets leave from the barrels.
-            Vector2 startpoint = (Vector2)Rotate(relativeShotPoints.shotPoints[i], player.ForwardAngle);
+            Vector2 startpoint = Rotate(relativeShotPoints.shotPoints[i], player.ForwardAngle);
 
             bullet.x = playerPos.x + startpoint.x;
             bullet.y = playerPos.y + startpoint.y;
