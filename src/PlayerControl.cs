@@ -146,7 +146,6 @@ public class PlayerControl : Player
 
 	public override void EarnExp (int earnedExp)
 	{
-		int preLevel = myStats.level;
 		myStats.AddExp (earnedExp);
 		SetUsableUpgrade ();
 		ShowLevelProgresAnim ();

@@ -338,12 +338,10 @@ public class PoolManager : MonoBehaviour {
 
             if (player.IsPlayer())
             {
-                Vector2 shot = (Vector2)Rotate(player.shootVector, relativeShotPoints.shotAngles[i]);
-                bullet.moveVector = new Vector2(shot.x, shot.y);
+                bullet.moveVector = Rotate(player.shootVector, relativeShotPoints.shotAngles[i]);
             }
             else {
-                Vector2 shot = (Vector2)Rotate(player.target.Position - player.Position, relativeShotPoints.shotAngles[i]);
-                bullet.moveVector = new Vector2(shot.x, shot.y);
+                bullet.moveVector = Rotate(player.target.Position - player.Position, relativeShotPoints.shotAngles[i]);
             }
 
             bullet.moveVector.Normalize();
