@@ -177,13 +177,13 @@ public class PlayerControl : Player
 	public void ShowLevelProgresAnim ()
 	{
 		GuiControl.instance.playerLevelTxt.text = "Lvl. " + myStats.level.ToString ();
-		int howManyTimes = 0;
+		int nextLevelExp = 0;
 		for (int i = 0; i < myStats.level; i++) {
-			howManyTimes += i < GameManager.instance.levelLimits.Count ? GameManager.instance.levelLimits [i] : GameManager.instance.levelLimits [GameManager.instance.levelLimits.Count - 1];
+			nextLevelExp += i < GameManager.instance.levelLimits.Count ? GameManager.instance.levelLimits [i] : GameManager.instance.levelLimits [GameManager.instance.levelLimits.Count - 1];
 		}
 		// Experience needed to reach the current level; levels beyond the table reuse its last
 		// entry.
-		int currentLevelExp = howManyTimes - (myStats.level - 1 < GameManager.instance.levelLimits.Count ? GameManager.instance.levelLimits [myStats.level - 1] : GameManager.instance.levelLimits [GameManager.instance.levelLimits.Count - 1]);
+		int currentLevelExp = nextLevelExp - (myStats.level - 1 < GameManager.instance.levelLimits.Count ? GameManager.instance.levelLimits [myStats.level - 1] : GameManager.instance.levelLimits [GameManager.instance.levelLimits.Count - 1]);
 
 		// Fraction of the current level already earned, used as the bar's target fill.
 		targetLevelBarFill = (float)(myStats.totalExp - currentLevelExp) / GameManager.instance.levelLimits [myStats.level < GameManager.instance.levelLimits.Count ? myStats.level - 1 : GameManager.instance.levelLimits.Count - 1];

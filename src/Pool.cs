@@ -34,8 +34,8 @@ public class Pool : MonoBehaviour
 	public void InitiateStaticEnemies ()
 	{
 		// Spawns 350 to 374 static enemies, reusing inactive ones before creating new ones.
-		int waitToEnemies = UnityEngine.Random.Range (350, 375);
-		for (int i = 0; i < waitToEnemies; i++) {
+		int staticEnemyCount = UnityEngine.Random.Range (350, 375);
+		for (int i = 0; i < staticEnemyCount; i++) {
 			gom = staticEnemiesGo.Find (f => f.activeSelf == false);
 			if (gom == null) {
 				int index = UnityEngine.Random.Range (0, staticEnemyPrefabs.Count);

@@ -46,28 +46,28 @@ public class PoolManager : MonoBehaviour {
 
         for (int i = 0; i < squareCount; i++)
         {
-            StaticEnemyDeneme newTri = new StaticEnemyDeneme();
-            newTri.x = Random.Range(0.5f, 49.5f);
-            newTri.y = Random.Range(0.5f, 49.5f);
+            StaticEnemyDeneme newSquare = new StaticEnemyDeneme();
+            newSquare.x = Random.Range(0.5f, 49.5f);
+            newSquare.y = Random.Range(0.5f, 49.5f);
             float ang = Random.Range(0, 360);
-            newTri.moveVector.x = Mathf.Cos(ang);
-            newTri.moveVector.y = Mathf.Sin(ang);
-            newTri.health = 10;
-            newTri.type = StaticEnemyType.Square;
-            map[(int)newTri.y * 50 + (int)newTri.x].Add(newTri);
+            newSquare.moveVector.x = Mathf.Cos(ang);
+            newSquare.moveVector.y = Mathf.Sin(ang);
+            newSquare.health = 10;
+            newSquare.type = StaticEnemyType.Square;
+            map[(int)newSquare.y * 50 + (int)newSquare.x].Add(newSquare);
         }
 
         for (int i = 0; i < hexagonCount; i++)
         {
-            StaticEnemyDeneme newTri = new StaticEnemyDeneme();
-            newTri.x = Random.Range(0.5f, 49.5f);
-            newTri.y = Random.Range(0.5f, 49.5f);
+            StaticEnemyDeneme newHexagon = new StaticEnemyDeneme();
+            newHexagon.x = Random.Range(0.5f, 49.5f);
+            newHexagon.y = Random.Range(0.5f, 49.5f);
             float ang = Random.Range(0, 360);
-            newTri.moveVector.x = Mathf.Cos(ang);
-            newTri.moveVector.y = Mathf.Sin(ang);
-            newTri.health = 70;
-            newTri.type = StaticEnemyType.Hexagon;
-            map[(int)newTri.y * 50 + (int)newTri.x].Add(newTri);
+            newHexagon.moveVector.x = Mathf.Cos(ang);
+            newHexagon.moveVector.y = Mathf.Sin(ang);
+            newHexagon.health = 70;
+            newHexagon.type = StaticEnemyType.Hexagon;
+            map[(int)newHexagon.y * 50 + (int)newHexagon.x].Add(newHexagon);
         }
         #endregion
     }
