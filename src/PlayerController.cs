@@ -11,7 +11,7 @@ public class PlayerController : Player
 	public float TimeTillRecover;
 	public bool IsDebuff;
 
-	private const float DegToRad = 0.017453292f;
+	private const float DegToRad = Mathf.Deg2Rad;
 
 	public float leaveFollowing = 4;
 	private float Distance;

@@ -39,7 +39,7 @@ public class PoolManager : MonoBehaviour {
             float ang = Random.Range(0, 360);
             newTri.moveVector.x = Mathf.Cos(ang);
             newTri.moveVector.y = Mathf.Sin(ang);
-            newTri.health = 30;
+            newTri.health = Items.SeTriange.live;
             newTri.type = StaticEnemyType.Triangle;
             map[(int)newTri.y * 50 + (int)newTri.x].Add(newTri);
         }
@@ -52,7 +52,7 @@ public class PoolManager : MonoBehaviour {
             float ang = Random.Range(0, 360);
             newSquare.moveVector.x = Mathf.Cos(ang);
             newSquare.moveVector.y = Mathf.Sin(ang);
-            newSquare.health = 10;
+            newSquare.health = Items.SeSquare.live;
             newSquare.type = StaticEnemyType.Square;
             map[(int)newSquare.y * 50 + (int)newSquare.x].Add(newSquare);
         }
@@ -65,7 +65,7 @@ public class PoolManager : MonoBehaviour {
             float ang = Random.Range(0, 360);
             newHexagon.moveVector.x = Mathf.Cos(ang);
             newHexagon.moveVector.y = Mathf.Sin(ang);
-            newHexagon.health = 70;
+            newHexagon.health = Items.SeHexagon.live;
             newHexagon.type = StaticEnemyType.Hexagon;
             map[(int)newHexagon.y * 50 + (int)newHexagon.x].Add(newHexagon);
         }
@@ -311,7 +311,7 @@ public class PoolManager : MonoBehaviour {
     }
 
     //Degrees to Radians conversion constant
-    private const float DegToRad = 0.017453292f;
+    private const float DegToRad = Mathf.Deg2Rad;
 
     public void SpawnBullet(Player player, GunTypes gun) {
 
